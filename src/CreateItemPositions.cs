@@ -13,12 +13,12 @@ public class CreateItemPositions : MonoBehaviour {
 	public static Vector3[] itemPositions;
 	public static Vector3[] itemRotations;
 
-	int numberOfFaces = 12;
+	int numberOfFaces = 13;
 
 	// Use this for initialization
 	void Start () {
 
-		// The result includes the items object's own transform first, and must hold at least 12
+		// The result includes the items object's own transform first, and must hold at least 13
 		// entries or the loop throws.
 		itemTransforms = items.GetComponentsInChildren<Transform>();
 
