@@ -11,6 +11,13 @@ public class PlaceCoins : MonoBehaviour {
     void Start () {
         cameraObject = GameObject.Find ("NormalCamera");
         secondsBetweenCoins = 4.0f;
+        InvokeRepeating ("SpawnCoin", secondsBetweenCoins, secondsBetweenCoins);
+    }
+
+    private void SpawnCoin () {
+        if (!LoseGame.loseGame && GameController.gameStarted) {
+            activateCoinQuickly (Random.Range (1, 13));
+        }
     }
 
     /// <summary>
