@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+// Plays the game through its start, the example, in a fresh process: the scripts keep static state,
+// and each run gets its own working directory, so its own PlayerPrefs file, unless one is given.
+static class Game
+{
+    // Steers the ball from x 0 clear of the cubes, to where items and coins come (x about 10.4).
+    public const string Park = "hold LeftArrow 2.7";
+
+    public static string Play(params string[] commands)
+    {
+        return PlayIn(NewDirectory(), commands);
+    }
+
+    public static string PlayIn(string directory, params string[] commands)
+    {
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            WorkingDirectory = directory,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        using var process = Process.Start(start);
+        var output = process.StandardOutput.ReadToEndAsync();
+        foreach (var command in commands)
+            process.StandardInput.WriteLine(command);
+        process.StandardInput.Close();
+        process.WaitForExit();
+        return output.Result;
+    }
+
+    public static string NewDirectory()
+    {
+        var directory = Path.Combine(Path.GetTempPath(), "tunnel-runner-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(directory);
+        return directory;
+    }
+
+    public static string[] Repeat(string command, int times)
+    {
+        return Enumerable.Repeat(command, times).ToArray();
+    }
+
+    public static string[] Lines(string output)
+    {
+        return output.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
+    }
+
+    // The status lines, one after each command.
+    public static string[] Statuses(string output)
+    {
+        return Lines(output).Where(l => l.StartsWith("t=")).ToArray();
+    }
+
+    public static string Field(string status, string name)
+    {
+        return Regex.Match(status, "(?:^| )" + name + "=(\"[^\"]*\"|\\S+)").Groups[1].Value.Trim('"');
+    }
+
+    public static double Number(string status, string name)
+    {
+        return double.Parse(Regex.Match(Field(status, name), "^-?[0-9.]+").Value);
+    }
+
+    // The status printed right after the first line that matches.
+    public static string StatusAfter(string output, Func<string, bool> match)
+    {
+        return Lines(output).SkipWhile(l => !match(l)).Skip(1).First(l => l.StartsWith("t="));
+    }
+}
