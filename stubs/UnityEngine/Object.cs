@@ -100,7 +100,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
 
         public T GetComponent<T>()
         {
@@ -129,7 +129,7 @@ namespace UnityEngine
             set { euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
         }
 
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
+        public Vector3 localEulerAngles { get { return eulerAngles; } }
 
         // Setting a parent keeps the world position.
         public Transform parent
