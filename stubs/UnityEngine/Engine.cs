@@ -191,9 +191,7 @@ namespace UnityEngine
             foreach (var component in source.components.Where(c => !(c is Transform)))
             {
                 var clone = (Component)Activator.CreateInstance(component.GetType());
-                copy.components.Add(clone);
-                clone.gameObject = copy;
-                Added(clone);
+                copy.Attach(clone);
                 map[component] = clone;
             }
             foreach (var child in source.transform.children)
