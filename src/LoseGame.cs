@@ -40,6 +40,8 @@ public class LoseGame : MonoBehaviour
 
 			ItemPool.DeactivateAllItems();
 
+			CoinPool.DeactivateAllCoins();
+
 			//SET LIGHT COLOUR TO DARK GRAY SHADE
 			Color newColor = new Color();
 			ColorUtility.TryParseHtmlString("#454545", out newColor);

@@ -19,19 +19,46 @@ static class Game
 
     public static string PlayIn(string directory, params string[] commands)
     {
-        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
-        {
-            WorkingDirectory = directory,
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-        };
-        using var process = Process.Start(start);
+        using var process = Start(directory);
         var output = process.StandardOutput.ReadToEndAsync();
         foreach (var command in commands)
             process.StandardInput.WriteLine(command);
         process.StandardInput.Close();
         process.WaitForExit();
         return output.Result;
+    }
+
+    static Process Start(string directory)
+    {
+        return Process.Start(new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            WorkingDirectory = directory,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        });
+    }
+
+    // A game played a command at a time, for a test that picks its next command from the screen.
+    public sealed class Session : IDisposable
+    {
+        readonly Process process = Start(NewDirectory());
+
+        // The lines that the command printed, its status line last.
+        public string[] Send(string command)
+        {
+            process.StandardInput.WriteLine(command);
+            var lines = new List<string>();
+            do lines.Add(process.StandardOutput.ReadLine());
+            while (!lines[^1].StartsWith("t="));
+            return lines.ToArray();
+        }
+
+        public void Dispose()
+        {
+            process.StandardInput.Close();
+            process.WaitForExit();
+            process.Dispose();
+        }
     }
 
     public static string NewDirectory()

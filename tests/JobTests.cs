@@ -72,16 +72,26 @@ public class JobTests
     [Fact]
     public void ACubeHittingTheBallLosesTheRun()
     {
-        var output = Play("press R", "wait 30", "hold LeftArrow 1", "wait 1");
-        var s = Statuses(output);
-        Assert.Contains("sound: lose", output);
-        Assert.Equal("ScoreCanvas,PlayAgainCanvas", Field(s[1], "canvas"));
-        Assert.Equal("0", Field(s[1], "cubes"));
-        Assert.Equal("0", Field(s[1], "items"));
-        Assert.Equal("#454545,1.00", Field(s[1], "light"));
-        Assert.Equal("0.75", Field(s[1], "music"));
-        Assert.Equal(Field(s[1], "ball"), Field(s[2], "ball"));
-        Assert.Equal(Field(s[1], "score"), Field(s[3], "score"));
+        // Plays again after each lose until a lose comes while a coin is out.
+        using var game = new Session();
+        var before = game.Send("press R")[^1];
+        var lose = game.Send("wait 0.05");
+        for (var waits = 1; waits < 5000 && !(Field(lose[^1], "canvas").Contains("PlayAgain") && Field(before, "coins") != "0"); waits++)
+        {
+            before = Field(lose[^1], "canvas").Contains("PlayAgain") ? game.Send("press R")[^1] : lose[^1];
+            lose = game.Send("wait 0.05");
+        }
+        Assert.Contains("sound: lose", lose);
+        var s = lose[^1];
+        Assert.NotEqual("0", Field(before, "coins"));
+        Assert.Equal("ScoreCanvas,PlayAgainCanvas", Field(s, "canvas"));
+        Assert.Equal("0", Field(s, "cubes"));
+        Assert.Equal("0", Field(s, "items"));
+        Assert.Equal("0", Field(s, "coins"));
+        Assert.Equal("#454545,1.00", Field(s, "light"));
+        Assert.Equal("0.75", Field(s, "music"));
+        Assert.Equal(Field(s, "ball"), Field(game.Send("hold LeftArrow 1")[^1], "ball"));
+        Assert.Equal(Field(s, "score"), Field(game.Send("wait 1")[^1], "score"));
     }
 
     [Fact]
