@@ -76,9 +76,10 @@ public class JobTests
         using var game = new Session();
         var before = game.Send("press R")[^1];
         var lose = game.Send("wait 0.05");
-        for (var waits = 1; waits < 5000 && !(Field(lose[^1], "canvas").Contains("PlayAgain") && Field(before, "coins") != "0"); waits++)
+        bool Lost() => Field(lose[^1], "canvas").Contains("PlayAgain");
+        for (var waits = 1; waits < 5000 && !(Lost() && Field(before, "coins") != "0"); waits++)
         {
-            before = Field(lose[^1], "canvas").Contains("PlayAgain") ? game.Send("press R")[^1] : lose[^1];
+            before = Lost() ? game.Send("press R")[^1] : lose[^1];
             lose = game.Send("wait 0.05");
         }
         Assert.Contains("sound: lose", lose);
