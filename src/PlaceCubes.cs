@@ -619,13 +619,12 @@ public class PlaceCubes : MonoBehaviour
     //used for diamond set
     private void SpawnDiamondShape()
     {
-        // Seven calls make one diamond. After the last one the pair goes back to 7 and 10 so the
-        // next diamond starts from the middle.
+        // Seven calls make one diamond. After the last one the pair goes back to 7 and 10, and i
+        // stays at 7 so the later calls draw nothing until SpawnDiamond resets it.
         if (i == 7)
         {
             cube1 = 7;
             cube2 = 10;
-            i = 0;
         }
         if (i <= 6)
         {
@@ -651,9 +650,9 @@ public class PlaceCubes : MonoBehaviour
     //Create this so different amounts of diamonds can be spawned
     IEnumerator SpawnDiamond(int numOfDiamonds)
     {
-        resetDiamondClassVariables();
         for (int i = 0; i < numOfDiamonds; i++)
         {
+            resetDiamondClassVariables();
             // 0.1 s steps over 2 s give about 20 calls. Only the first seven draw anything; the
             // check i <= 6 blocks the rest until the counter is reset.
             InvokeRepeating("SpawnDiamondShape", 0.1f, 0.1f);

@@ -50,6 +50,9 @@ public class JobTests
         Assert.Equal(new[] { "LEVEL 1", "LEVEL 2", "LEVEL 3", "LEVEL 4", "LEVEL 5", "FINISHED!", "ENDLESS MODE" }, levels);
         var tunnels = new[] { "#FF5279", "#C362D3", "#1B6387", "#EC6C2D", "#6E6E6E", "#000000" };
         Assert.Equal(tunnels, s.Select(l => Field(l, "tunnel")).Where(tunnels.Contains).Distinct());
+        // Level 3 opens with one diamond, seven pairs of cubes, and no second one in its window.
+        var diamond = s.SkipWhile(l => Field(l, "level") != "LEVEL 3").SkipWhile(l => Field(l, "level") == "LEVEL 3").Take(3);
+        Assert.Equal(14, diamond.Max(l => Number(l, "cubes")));
         Assert.Equal("0.65", Field(s.First(l => Field(l, "level") == "FINISHED!"), "music"));
         Assert.Equal("1.00", Field(s.Last(), "music"));
         var lines = Lines(output).ToList();
