@@ -73,16 +73,16 @@ public class GameController : MonoBehaviour
 
 		mainCamera = GameObject.Find("NormalCamera").GetComponent<Camera>();
 
-		tunnelRenderer = (Renderer)tunnel.GetComponent<Renderer>();
-		backTunnelRenderer = (Renderer)backTunnel.GetComponent<Renderer>();
-		frontTunnelRenderer = (Renderer)frontTunnel.GetComponent<Renderer>();
+		tunnelRenderer = tunnel.GetComponent<Renderer>();
+		backTunnelRenderer = backTunnel.GetComponent<Renderer>();
+		frontTunnelRenderer = frontTunnel.GetComponent<Renderer>();
 
 		//USE SHADER SPECULAR BECAUSE IT PRODUCES REALLY NICE VIBRANT COLOURS
 		tunnelRenderer.material.shader = Shader.Find("Specular");
 		backTunnelRenderer.material.shader = Shader.Find("Specular");
 		frontTunnelRenderer.material.shader = Shader.Find("Specular");
 
-		cubePrefabRenderer = (Renderer)cubePrefab.GetComponent<Renderer>();
+		cubePrefabRenderer = cubePrefab.GetComponent<Renderer>();
 
 		lightGameObject = GameObject.FindWithTag("mainLight");
 		mainLight = lightGameObject.GetComponent<Light>();

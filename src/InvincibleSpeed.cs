@@ -27,7 +27,7 @@ public class InvincibleSpeed : MonoBehaviour
 	{
 		audioC = this.GetComponent<AudioSource>();
 		ball = GameObject.FindWithTag("Ball");
-		mainParticleSystem = (ParticleSystem)particleSystemGameObject.GetComponent<ParticleSystem>();
+		mainParticleSystem = particleSystemGameObject.GetComponent<ParticleSystem>();
 
 		blueBG = new Color();
 		ColorUtility.TryParseHtmlString("#9FCBFF", out blueBG);

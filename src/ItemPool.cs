@@ -28,7 +28,7 @@ public class ItemPool : MonoBehaviour {
 
 		// Overwrites any inspector-assigned itemType; the array must hold at least poolSize
 		// entries.
-		itemType = new GameObject[4];
+		itemType = new GameObject[poolSize];
 		itemType[0] = (GameObject)Resources.Load("SimpleYellow");
 		itemType[1] = (GameObject)Resources.Load("SimpleBlue");
 		itemType[2] = (GameObject)Resources.Load("SimpleYellow");
