@@ -233,14 +233,9 @@ public class GameController : MonoBehaviour
 
 		#region Status
 		//UP AUDIO VOLUME
-		AudioSource playagainAudioSource = audioSource;
-		float playagainOrigValue = audioSource.volume;
-		AudioSource playagainNewAudioSource = audioSource;
-		float playagainNewValue;
 		// Each play again raises the volume by 0.25, balancing the 0.25 taken off on a lose. The
 		// Lerp with t = 1 returns the new value unchanged.
-		playagainNewAudioSource.volume = playagainNewValue = playagainNewAudioSource.volume + 0.25f;
-		playagainAudioSource.volume = Mathf.Lerp(playagainOrigValue, playagainNewValue, 1);
+		audioSource.volume = Mathf.Lerp(audioSource.volume, audioSource.volume += 0.25f, 1);
 
 
 		//WHITE LIGHT
@@ -267,22 +262,11 @@ public class GameController : MonoBehaviour
 	public void Pause()
 	{
 		//DIM THE LIGHT ON THE GROUND AND CAMERA FOR PAUSING
-		Light pauseLight = mainLight;
-		float pauseOgLight = mainLight.intensity;
-		Light pauseLightNew = mainLight;
-		float pauseNewLight;
 		// Pause lowers intensity by 0.4 and volume by 0.25; Resume adds the same amounts back, so
 		// the two must stay paired.
-		pauseLightNew.intensity = pauseNewLight = pauseLightNew.intensity - 0.4f;
-		
-		pauseLight.intensity = Mathf.Lerp(pauseOgLight, pauseNewLight, 1);
+		mainLight.intensity = Mathf.Lerp(mainLight.intensity, mainLight.intensity -= 0.4f, 1);
 
-		AudioSource pauseAudioSource = audioSource;
-		float pauseOrigValue = audioSource.volume;
-		AudioSource pauseNewAudioSource = audioSource;
-		float pauseNewValue;
-		pauseNewAudioSource.volume = pauseNewValue = pauseNewAudioSource.volume - 0.25f;
-		pauseAudioSource.volume = Mathf.Lerp(pauseOrigValue, pauseNewValue, 1);
+		audioSource.volume = Mathf.Lerp(audioSource.volume, audioSource.volume -= 0.25f, 1);
 
 		// A timeScale of 0 stops timed movement and WaitForSeconds coroutines until Resume.
 		Time.timeScale = 0;
@@ -293,20 +277,9 @@ public class GameController : MonoBehaviour
 	public void Resume()
 	{
 		//BRIGHTEN THE LIGHT ON THE GROUND AND CAMERA FOR RESUMING
-		Light resumeLight = mainLight;
-		float resumeOgLight = mainLight.intensity;
-		Light resumeLightNew = mainLight;
-		float resumeNewLight;
-		resumeLightNew.intensity = resumeNewLight = resumeLightNew.intensity + 0.4f;
-		
-		resumeLight.intensity = Mathf.Lerp(resumeOgLight, resumeNewLight, 1);
+		mainLight.intensity = Mathf.Lerp(mainLight.intensity, mainLight.intensity += 0.4f, 1);
 
-		AudioSource resumeAudioSource = audioSource;
-		float resumeOrigValue = audioSource.volume;
-		AudioSource resumeNewAudioSource = audioSource;
-		float resumeNewValue;
-		resumeNewAudioSource.volume = resumeNewValue = resumeNewAudioSource.volume + 0.25f;
-		resumeAudioSource.volume = Mathf.Lerp(resumeOrigValue, resumeNewValue, 1);
+		audioSource.volume = Mathf.Lerp(audioSource.volume, audioSource.volume += 0.25f, 1);
 
 		Time.timeScale = 1;
 

@@ -87,12 +87,8 @@ public class InvincibleSpeed : MonoBehaviour
 		GameController.setScoreTextColour(blueScore, blueHighScore);
 
 		//THESE CHANGE THE VISUAL SPEED OF THE BALL
-		float particlePlaybackSpeed = mainParticleSystem.playbackSpeed;
-		ParticleSystem newMainParticlePlaybackSpeed = mainParticleSystem;
-		float particleNewPlaybackSpeed;
-		newMainParticlePlaybackSpeed.playbackSpeed = particleNewPlaybackSpeed = newMainParticlePlaybackSpeed.playbackSpeed + 10;
-		// Result is discarded; playbackSpeed was already raised by 10 on the line above.
-		Mathf.Lerp (particlePlaybackSpeed, particleNewPlaybackSpeed, 1);
+		// Result is discarded; the += inside raises playbackSpeed by 10.
+		Mathf.Lerp (mainParticleSystem.playbackSpeed, mainParticleSystem.playbackSpeed += 10, 1);
 
 		//INCREASE CAMERA SPEED - THIS ALSO CHANGES BALL SPEED - WHICH IS INTENTIONAL FOR THIS ITEM
 		Mathf.Lerp(CameraController.speed, CameraController.speed = CameraController.speed + 16.5f, 1);
@@ -115,11 +111,7 @@ public class InvincibleSpeed : MonoBehaviour
 		GameController.switchCubeAlphaDuringSpeed();
 
 		//original ball speed
-		float origParticlePlaybackSpeed = mainParticleSystem.playbackSpeed;
-		ParticleSystem origMainParticlePlaybackSpeed = mainParticleSystem;
-		float origParticleNewPlaybackSpeed;
-		origMainParticlePlaybackSpeed.playbackSpeed = origParticleNewPlaybackSpeed = origMainParticlePlaybackSpeed.playbackSpeed - 10;
-		Mathf.Lerp (origParticlePlaybackSpeed, origParticleNewPlaybackSpeed, 1);
+		Mathf.Lerp (mainParticleSystem.playbackSpeed, mainParticleSystem.playbackSpeed -= 10, 1);
 		
 		//DECREASE CAMERA SPEED TO ORIGINAL SPEED
 		Mathf.Lerp(CameraController.speed, CameraController.speed = CameraController.speed - 16.5f, 1);

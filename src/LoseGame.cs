@@ -48,13 +48,8 @@ public class LoseGame : MonoBehaviour
 			GameController.mainLight.color = Color.Lerp(GameController.mainLight.color, newColor, 1);
 
 			//LOWERS THE VOLUME ON THE MUSIC
-			AudioSource playagainAudioSource = musicSource;
-			float playagainOrigValue = musicSource.volume;
-			AudioSource playagainNewAudioSource = musicSource;
-			float playagainNewValue;
 			// Takes 0.25 off the music volume; PlayAgain adds it back.
-			playagainNewAudioSource.volume = playagainNewValue = playagainNewAudioSource.volume - 0.25f;
-			playagainAudioSource.volume = Mathf.Lerp(playagainOrigValue, playagainNewValue, 1);
+			musicSource.volume = Mathf.Lerp(musicSource.volume, musicSource.volume -= 0.25f, 1);
 
 			//PLAY AUDIO
 			AudioSource.PlayClipAtPoint(loseClip, this.gameObject.transform.position);
