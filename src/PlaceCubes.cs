@@ -91,7 +91,7 @@ public class PlaceCubes : MonoBehaviour
     //keep track where each cube should be spawned for each level
     private static int lineCube1 = 1;
     private static int lineCube2 = 16;
-    private static int i = 0;
+    private static int diamondStep = 0;
     private static int cube1 = 7;
     private static int cube2 = 10;
 
@@ -619,23 +619,23 @@ public class PlaceCubes : MonoBehaviour
     //used for diamond set
     private void SpawnDiamondShape()
     {
-        // Seven calls make one diamond. After the last one the pair goes back to 7 and 10, and i
-        // stays at 7 so the later calls draw nothing until SpawnDiamond resets it.
-        if (i == 7)
+        // Seven calls make one diamond. After the last one the pair goes back to 7 and 10, and
+        // diamondStep stays at 7 so the later calls draw nothing until SpawnDiamond resets it.
+        if (diamondStep == 7)
         {
             cube1 = 7;
             cube2 = 10;
         }
-        if (i <= 6)
+        if (diamondStep <= 6)
         {
             // Calls 0-1 spread the pair outward, calls 2-4 hold it, and calls 5-6 bring it back
             // in. The cubes used are 6/11, 5/12, 5/12, 5/12, 5/12, 6/11, 7/10.
-            if (i < 2)
+            if (diamondStep < 2)
             {
                 cube1--;
                 cube2++;
             }
-            else if (i >= 5)
+            else if (diamondStep >= 5)
             {
                 cube1++;
                 cube2--;
@@ -643,7 +643,7 @@ public class PlaceCubes : MonoBehaviour
 
             activateCubeQuickly(cube1);
             activateCubeQuickly(cube2);
-            i++;
+            diamondStep++;
         }
     }
 
@@ -654,7 +654,7 @@ public class PlaceCubes : MonoBehaviour
         {
             resetDiamondClassVariables();
             // 0.1 s steps over 2 s give about 20 calls. Only the first seven draw anything; the
-            // check i <= 6 blocks the rest until the counter is reset.
+            // check diamondStep <= 6 blocks the rest until the counter is reset.
             InvokeRepeating("SpawnDiamondShape", 0.1f, 0.1f);
 
             yield return new WaitForSeconds(2f);
@@ -756,7 +756,7 @@ public class PlaceCubes : MonoBehaviour
     {
         cube1 = 7;
         cube2 = 10;
-        i = 0;
+        diamondStep = 0;
     }
 
     //used when restarting the level to make sure straight away the cubes are correct in zigzag mode.
